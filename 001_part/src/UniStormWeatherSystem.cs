@@ -90,10 +90,12 @@ public class UniStormWeatherSystem : MonoBehaviour
 	public virtual void StartBlowout()
 	{
 		weatherForecaster = 3f;
+		GetComponent<UniStorm>().blowout = true;
 	}
 
 	public virtual void StopBlowout()
 	{
+		GetComponent<UniStorm>().blowout = false;
 	}
 
 	/// <summary>

@@ -1,0 +1,34 @@
+// Stand-in for Unity's UI package (UnityEngine.UI): the graphics and the grid layout the scripts
+// call, written from those callers. Nothing is drawn here.
+namespace UnityEngine.UI
+{
+	public class Graphic : Behaviour
+	{
+		public Color color = Color.white;
+
+		public RectTransform rectTransform { get { return transform as RectTransform; } }
+	}
+
+	public class Image : Graphic
+	{
+		public Sprite sprite;
+	}
+
+	public class Text : Graphic
+	{
+		public string text;
+	}
+
+	// The host calls CalculateLayoutInputHorizontal on every active, enabled layout group each frame.
+	public class GridLayoutGroup : MonoBehaviour
+	{
+		public Vector2 cellSize = new Vector2(100f, 100f);
+		public Vector2 spacing;
+		public RectOffset padding = new RectOffset();
+
+		public RectTransform rectTransform { get { return transform as RectTransform; } }
+
+		// The engine's own part places the children; nothing is placed here.
+		public virtual void CalculateLayoutInputHorizontal() { }
+	}
+}
