@@ -128,7 +128,7 @@ namespace UnityEngine
 			float d = (float)(radians * 180.0 / Math.PI);
 			if (d < 0f)
 				d += 360f;
-			return d >= 359.9995f ? 0f : d;
+			return d >= 359.9995f ? 0f : d + 0f;
 		}
 
 		internal Quaternion inverse { get { return new Quaternion(-x, -y, -z, w); } }
