@@ -34,8 +34,10 @@ public static class Program
 		GameObject target = null;
 		if (words[0] == "set" || words[0] == "call")
 		{
-			if (words.Length < 3 || !scene.TryGetValue(words[1], out target))
-				return "no object " + (words.Length > 1 ? words[1] : "named");
+			if (words.Length < 3)
+				return words[0] + " takes an OBJECT and a " + (words[0] == "set" ? "FIELD" : "METHOD");
+			if (!scene.TryGetValue(words[1], out target))
+				return "no object " + words[1];
 			if (words[0] == "set")
 				return words.Length == 4 ? Set(target, words[2], words[3]) : "set takes OBJECT FIELD VALUE";
 			GameObject argument = null;
