@@ -27,14 +27,17 @@ public class WeaponTests : SceneTest
 	}
 
 	[Fact]
-	public void Firing_GrowsTheSpreadWhileShootingAndShrinksItAfter()
+	public void Firing_GrowsTheSpreadAndShakesWhileShootingThenSettles()
 	{
 		Run("1");
 		Assert.Equal(75f, crosshairHeight, 1);
 		Run("1 Mouse0");
 		Assert.True(crosshairHeight > 95f);
+		Assert.NotEqual(new Vector3(), scene["Main Camera"].transform.localPosition);
 		Run("2");
 		Assert.Equal(75f, crosshairHeight, 1);
+		Assert.Equal(new Vector3(), scene["Main Camera"].transform.localPosition);
+		Assert.Equal(new Vector3(), scene["Weapons"].transform.localPosition);
 	}
 
 	[Fact]
