@@ -97,8 +97,11 @@ namespace UnityEngine
 			get
 			{
 				for (Transform t = collider.transform; t != null; t = t.parent)
-					if (t.GetComponent<Rigidbody>())
-						return t.GetComponent<Rigidbody>();
+				{
+					Rigidbody body = t.GetComponent<Rigidbody>();
+					if (body)
+						return body;
+				}
 				return null;
 			}
 		}
@@ -250,9 +253,8 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		internal int emitted;
-
-		public void Emit(int count) { emitted += count; }
+		// Nothing is drawn here: emitting is a no-op.
+		public void Emit(int count) { }
 	}
 
 	// The legacy particle emitter.
