@@ -15,6 +15,9 @@ public class UiTests : SceneTest
 		Run("0.1");
 		Assert.Equal((400f - 10f - 2 * 10f) / 3f, cell.x, 3);
 		Assert.Equal((300f - 10f - 2 * 10f) / 3f, cell.y, 3);
+		Run("set Cell7 active false");
+		Run("0.1");
+		Assert.Equal((300f - 10f - 10f) / 2f, cell.y, 3);
 	}
 
 	[Fact]

@@ -150,6 +150,17 @@ public class WeaponTests : SceneTest
 	}
 
 	[Fact]
+	public void AimAndRun_AimsWhenTheCameraHasNoBlurEffect()
+	{
+		scene["Main Camera"].components.Remove(Get<VignetteAndChromaticAberration>("Main Camera"));
+		scene["AK"].SendMessage("Awake", null);
+		Run("1");
+		Run("0.1 Mouse1");
+		Run("1");
+		Assert.Equal(45f, Camera.main.fieldOfView, 0);
+	}
+
+	[Fact]
 	public void AimAndRun_AimIsDroppedWhileDrawingReloadingOrRunning()
 	{
 		Run("0.1 Mouse1");
@@ -180,6 +191,12 @@ public class WeaponTests : SceneTest
 		Assert.Equal(100f, damage.total);
 		Assert.Equal(10f, enemyVelocity.z, 3);
 		Assert.Equal(1, Clones("BloodParticle"));
+		Get<WeaponMeele>("Knife").hit = new AudioClip[0];
+		Run("1");
+		Run("0.1 Mouse0");
+		Run("0.1");
+		Assert.Equal(200f, damage.total);
+		Assert.Equal(2, Clones("BloodParticle"));
 	}
 
 	[Fact]

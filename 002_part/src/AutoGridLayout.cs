@@ -27,15 +27,16 @@ public class AutoGridLayout : GridLayoutGroup
 			if(colCount <= 0)
 				colCount = COLUMN_MIN;
 			// colCount is a float, so this divides as a float and rounds up, giving a partial last
-			// row its own row. For example, 7 children in 3 columns gives 3 rows.
-			rowCount = Mathf.CeilToInt(transform.childCount / colCount);
+			// row its own row. For example, 7 laid-out children in 3 columns gives 3 rows; inactive
+			// children and those that ignore layout are not counted.
+			rowCount = Mathf.CeilToInt(rectChildren.Count / colCount);
 		}
 		else
 		{
 			rowCount = m_Row;
 			if(rowCount <= 0)
 				rowCount = ROW_MIN;
-			colCount = Mathf.CeilToInt(transform.childCount / rowCount);
+			colCount = Mathf.CeilToInt(rectChildren.Count / rowCount);
 		}
 
 		// The available size is the rect minus padding and the gaps between cells. Each cell gets

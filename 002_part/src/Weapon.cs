@@ -385,10 +385,14 @@ public class Weapon : MonoBehaviour
 				radialBlur = 0f;
 			}
 		}
+		//If we have set a blur effect
+		if(blur)
+		{
 			//Lerp the effects 
 			blur.intensity = Mathf.Lerp(blur.intensity, vignette, Time.deltaTime * 10f);			
 			blur.blurSpread = Mathf.Lerp(blur.blurSpread, blurDistance, Time.deltaTime * 10f);			
 			blur.blur = Mathf.Lerp(blur.blur, radialBlur, Time.deltaTime * 10f);	
+		}
 		//if we are aiming and we are not running
 		if(aim && player.playerState != PlayerState.Run)
 		{

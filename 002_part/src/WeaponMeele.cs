@@ -78,8 +78,10 @@ public class WeaponMeele : MonoBehaviour
 			//If the hit object has "Enemy" tag
 			if(rayHit.collider.tag == "Enemy")
 			{
-				//Play the hit sound
-				source.PlayOneShot(hit[Random.Range(0, hit.Length)]);
+				//If we have set a hit sound
+				if(hit.Length > 0)
+					//Play the hit sound
+					source.PlayOneShot(hit[Random.Range(0, hit.Length)]);
 				//Send a message to the object to apply damage
 				rayHit.collider.SendMessageUpwards("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);
 				//Get the object rotation upon hit

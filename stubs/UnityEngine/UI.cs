@@ -1,5 +1,8 @@
 // Stand-in for Unity's UI package (UnityEngine.UI): the graphics and the grid layout the scripts
 // call, written from those callers. Nothing is drawn here.
+using System.Collections.Generic;
+using System.Linq;
+
 namespace UnityEngine.UI
 {
 	public class Graphic : Behaviour
@@ -28,7 +31,13 @@ namespace UnityEngine.UI
 
 		public RectTransform rectTransform { get { return transform as RectTransform; } }
 
-		// The engine's own part places the children; nothing is placed here.
-		public virtual void CalculateLayoutInputHorizontal() { }
+		// The children that are laid out: the active ones (no child here ignores layout).
+		protected List<RectTransform> rectChildren = new List<RectTransform>();
+
+		// Gathers the children to lay out; the engine's own part places them, and nothing is placed here.
+		public virtual void CalculateLayoutInputHorizontal()
+		{
+			rectChildren = transform.children.Where(c => c.gameObject.activeInHierarchy).OfType<RectTransform>().ToList();
+		}
 	}
 }
