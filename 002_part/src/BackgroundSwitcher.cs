@@ -36,7 +36,7 @@ public class BackgroundSwitcher : MonoBehaviour {
 		// The clamp keeps alpha between 0 and maxAlpha whichever way it is moving.
 		alpha = Mathf.Clamp(alpha, 0f, maxAlpha);	
 		
-		fadeColor = new Color(fadeColor.r, fadeColor.g, fadeColor.b, alpha*2);
+		fadeColor = new Color(fadeColor.r, fadeColor.g, fadeColor.b, alpha);
 		
 		image.color = fadeColor;
 

@@ -199,7 +199,7 @@ public class Weapon : MonoBehaviour
 				// inside shoot.
 				anim.Rewind(_animName);
 				//Play the shoot animation
-				anim.CrossFade(shoot[UnityEngine.Random.Range(0, shoot.Length - 1)].name, 0.1f);
+				anim.CrossFade(_animName, 0.1f);
 				//Update the time
 				if(fireRateTimer < Time.time)
 				{
@@ -235,7 +235,7 @@ public class Weapon : MonoBehaviour
 				string _animName = shoot[UnityEngine.Random.Range(0, shoot.Length)].name;
 				anim.Rewind(_animName);
 				//Play the shoot animation
-				anim.CrossFade(shoot[UnityEngine.Random.Range(0, shoot.Length - 1)].name, 0.1f);
+				anim.CrossFade(_animName, 0.1f);
 				//Update the time
 				if(fireRateTimer < Time.time)
 				{
@@ -264,7 +264,6 @@ public class Weapon : MonoBehaviour
 				// Two paths. If current plus inventory fills the magazine, ReloadOverall runs;
 				// otherwise Reload takes everything left. canShoot stays false until the invoked
 				// method runs. IsInvoking stops a held key from stacking reloads.
-				GetComponent<AudioSource>().PlayOneShot(reloadSound);
 				//Calculate the addition between the current ammo + inventory ammo
 				int addition = currentAmmo + ammoInInventory;
 				//if the adition is bigger than our full ammo
@@ -474,7 +473,7 @@ public class Weapon : MonoBehaviour
 		{
 			//Play force on the object
 			if(hit.rigidbody)
-				hit.rigidbody.AddForceAtPosition(Camera.main.transform.forward * 500f, hit.transform.position);
+				hit.rigidbody.AddForceAtPosition(Camera.main.transform.forward * 500f, hit.point);
 			//If we hit a collider with an "Untagged" tag
 			if(hit.transform.tag == "Untagged" && groundParticle)
 			{
@@ -540,8 +539,8 @@ public class Weapon : MonoBehaviour
 			{
 				//Send message to the object to apply damage
 				hit.collider.gameObject.SendMessageUpwards("ApplyDamage", damage, SendMessageOptions.DontRequireReceiver);				
-				//If we have set a blood particle and the object we hit is on a different layer than the one we set to hit
-				if(bloodParticle && hit.transform.gameObject.layer != (int)mask)
+				//If we have set a blood particle and the object we hit is on none of the layers we set to hit
+				if(bloodParticle && ((int)mask & (1 << hit.transform.gameObject.layer)) == 0)
 				{
 					//Instantiate a blood particle
 					Vector3 p_angles = Quaternion.LookRotation(hit.normal).eulerAngles;

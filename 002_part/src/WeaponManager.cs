@@ -40,8 +40,8 @@ public class WeaponManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Input is accepted only when no putaway is pending and the weapon's default clip is animDraw
-	/// and is not playing. A weapon with a different default clip ignores switch input.
+	/// Input is accepted only when no putaway is pending and the weapon's animDraw clip is not
+	/// playing.
 	/// </summary>
 	void Update () 
 	{
@@ -53,8 +53,8 @@ public class WeaponManager : MonoBehaviour
 			//If we have cur weapon avialable
 			if(curWeapon)
 			{
-				//If we have an animation and the current weapon draw animation is not playing
-				if(curWeapon.GetComponent<Animation>() != null && curWeapon.GetComponent<Animation>().clip.name == animDraw && !curWeapon.GetComponent<Animation>().IsPlaying(animDraw))	
+				//If we have no animation or the current weapon draw animation is not playing
+				if(curWeapon.GetComponent<Animation>() == null || !curWeapon.GetComponent<Animation>().IsPlaying(animDraw))	
 				{
 					// switch to the new weapon
 					WeaponSwitch();
@@ -271,7 +271,7 @@ public class WeaponManager : MonoBehaviour
 		//Set the cur weapon as index
 		curWeapon = index;		
 		//If the weapon has animation && the weapon animation clip is the draw animation
-		if(curWeapon.GetComponent<Animation>() != null && curWeapon.GetComponent<Animation>().clip.name == animDraw)
+		if(curWeapon.GetComponent<Animation>() != null && curWeapon.GetComponent<Animation>().clip && curWeapon.GetComponent<Animation>().clip.name == animDraw)
 		{
 			//Rewind the draw animation
 			curWeapon.GetComponent<Animation>().Rewind(animDraw);

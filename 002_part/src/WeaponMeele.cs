@@ -74,7 +74,7 @@ public class WeaponMeele : MonoBehaviour
 				source.PlayOneShot(emptyHit[Random.Range(0, emptyHit.Length)]);
 			//Play force on the object
 			if(rayHit.rigidbody)
-				rayHit.rigidbody.AddForceAtPosition(Camera.main.transform.forward * 500f, rayHit.transform.position);
+				rayHit.rigidbody.AddForceAtPosition(Camera.main.transform.forward * 500f, rayHit.point);
 			//If the hit object has "Enemy" tag
 			if(rayHit.collider.tag == "Enemy")
 			{
