@@ -152,6 +152,7 @@ public class WeaponTests : SceneTest
 	[Fact]
 	public void AimAndRun_AimsWhenTheCameraHasNoBlurEffect()
 	{
+		// The weapon wakes to a main camera that has no blur effect.
 		scene["Main Camera"].components.Remove(Get<VignetteAndChromaticAberration>("Main Camera"));
 		scene["AK"].SendMessage("Awake", null);
 		Run("1");
