@@ -145,61 +145,52 @@ public class UniStormWeatherSystem : MonoBehaviour
 		if (dayLength >= 0f && dayLength <= 9f)
 		{
 			cloudSpeedY = 0.7f;
-			float speed = 0.7f;
 			float offset = Time.time * cloudSpeedY;
-			float starOffset = Time.time * speed;
 			// These three cloud offsets are set on sharedMaterial, so they change the material
 			// asset itself. Every renderer that shares that material scrolls too.
 			heavyClouds.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset);
 			lightClouds1.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset);
 			lightClouds2.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset);
-			starSphere.GetComponent<Renderer>().material.mainTextureOffset = new Vector2(starOffset, 0f);
+			starSphere.GetComponent<Renderer>().material.mainTextureOffset = new Vector2(offset, 0f);
 		}
 		if (dayLength >= 10f && dayLength <= 19f)
 		{
 			cloudSpeedY = 0.4f;
-			float speed2 = 0.4f;
-			float offset2 = Time.time * cloudSpeedY;
-			float starOffset2 = Time.time * speed2;
-			heavyClouds.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset2);
-			lightClouds1.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset2);
-			lightClouds2.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset2);
-			starSphere.GetComponent<Renderer>().material.mainTextureOffset = new Vector2(starOffset2, 0f);
+			float offset = Time.time * cloudSpeedY;
+			heavyClouds.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset);
+			lightClouds1.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset);
+			lightClouds2.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset);
+			starSphere.GetComponent<Renderer>().material.mainTextureOffset = new Vector2(offset, 0f);
 		}
 		if (dayLength >= 20f && dayLength <= 29f)
 		{
 			cloudSpeedY = 0.09f;
-			float speed3 = 0.09f;
-			float offset3 = Time.time * cloudSpeedY;
-			float starOffset3 = Time.time * speed3;
-			heavyClouds.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset3);
-			lightClouds1.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset3);
-			lightClouds2.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset3);
-			starSphere.GetComponent<Renderer>().material.mainTextureOffset = new Vector2(starOffset3, 0f);
+			float offset = Time.time * cloudSpeedY;
+			heavyClouds.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset);
+			lightClouds1.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset);
+			lightClouds2.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset);
+			starSphere.GetComponent<Renderer>().material.mainTextureOffset = new Vector2(offset, 0f);
 		}
 		if (dayLength >= 30f && dayLength <= 39f)
 		{
 			cloudSpeedY = 0.04f;
-			float speed4 = 0.04f;
-			float offset4 = Time.time * cloudSpeedY;
-			float starOffset4 = Time.time * speed4;
-			heavyClouds.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset4);
-			lightClouds1.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset4);
-			lightClouds2.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset4);
-			starSphere.GetComponent<Renderer>().material.mainTextureOffset = new Vector2(starOffset4, 0f);
+			float offset = Time.time * cloudSpeedY;
+			heavyClouds.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset);
+			lightClouds1.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset);
+			lightClouds2.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset);
+			starSphere.GetComponent<Renderer>().material.mainTextureOffset = new Vector2(offset, 0f);
 		}
 		if (dayLength >= 40f)
 		{
 			cloudSpeedY = 0.003f;
-			float speed5 = 0.004f;
-			float offset5 = Time.time * cloudSpeedY;
-			float starOffset5 = Time.time * speed5;
+			float offset = Time.time * cloudSpeedY;
+			float starOffset = Time.time * 0.004f;
 			// Only in this band do the heavy clouds scroll diagonally. Here the stars also use a
 			// speed that differs from the clouds, plus a fixed v offset of 0.02.
-			heavyClouds.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(offset5, offset5);
-			lightClouds1.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset5);
-			lightClouds2.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset5);
-			starSphere.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(starOffset5, 0.02f);
+			heavyClouds.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(offset, offset);
+			lightClouds1.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset);
+			lightClouds2.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(0f, offset);
+			starSphere.GetComponent<Renderer>().sharedMaterial.mainTextureOffset = new Vector2(starOffset, 0.02f);
 		}
 		// A month is fixed at 30 days and a year at 12 months. The month check runs before the day
 		// increment further down, so a rolled-over day count is seen one frame late.
@@ -446,9 +437,9 @@ public class UniStormWeatherSystem : MonoBehaviour
 			minFogIntensity += 0.002f;
 			stormClouds += Time.deltaTime * 0.011f;
 			sunIntensity -= 0.005f;
-			Color cloudColor2 = heavyClouds.GetComponent<Renderer>().material.color;
-			cloudColor2.a = fade;
-			heavyClouds.GetComponent<Renderer>().material.color = cloudColor2;
+			Color cloudColor = heavyClouds.GetComponent<Renderer>().material.color;
+			cloudColor.a = fade;
+			heavyClouds.GetComponent<Renderer>().material.color = cloudColor;
 			rain.GetComponent<ParticleEmitter>().minEmission = minRainIntensity;
 			rain.GetComponent<ParticleEmitter>().maxEmission = minRainIntensity;
 			rainSound.GetComponent<AudioSource>().volume += Time.deltaTime * 0.01f;
@@ -459,9 +450,9 @@ public class UniStormWeatherSystem : MonoBehaviour
 			}
 			if (windZone.transform.eulerAngles.y <= 10f)
 			{
-				Vector3 eulerAngles2 = windZone.transform.eulerAngles;
-				eulerAngles2.y = 1f;
-				windZone.transform.eulerAngles = eulerAngles2;
+				Vector3 eulerAngles = windZone.transform.eulerAngles;
+				eulerAngles.y = 1f;
+				windZone.transform.eulerAngles = eulerAngles;
 			}
 			GetComponent<UniStorm>().enabled = false;
 			if (sunShaftFade <= 0f)
@@ -525,9 +516,9 @@ public class UniStormWeatherSystem : MonoBehaviour
 			GetComponent<Light>().enabled = false;
 			sun.enabled = true;
 			sunIntensity += 0.005f;
-			Color cloudColor3 = heavyClouds.GetComponent<Renderer>().material.color;
-			cloudColor3.a = fade;
-			heavyClouds.GetComponent<Renderer>().material.color = cloudColor3;
+			Color cloudColor = heavyClouds.GetComponent<Renderer>().material.color;
+			cloudColor.a = fade;
+			heavyClouds.GetComponent<Renderer>().material.color = cloudColor;
 			// clearClouds counts down here and up in the 6 to 8 state. It goes from 10 to 0,
 			// bringing back the light cloud layers at 3 and then at 1.
 			if (clearClouds <= 1f)
@@ -560,9 +551,9 @@ public class UniStormWeatherSystem : MonoBehaviour
 				windZone.SetActive(false);
 				if (windZone.transform.eulerAngles.y <= 1f)
 				{
-					Vector3 eulerAngles3 = windZone.transform.eulerAngles;
-					eulerAngles3.y = 0f;
-					windZone.transform.eulerAngles = eulerAngles3;
+					Vector3 eulerAngles = windZone.transform.eulerAngles;
+					eulerAngles.y = 0f;
+					windZone.transform.eulerAngles = eulerAngles;
 					windZone.SetActive(false);
 				}
 			}
@@ -571,9 +562,9 @@ public class UniStormWeatherSystem : MonoBehaviour
 				windZone.transform.Rotate(-Vector3.up * Time.deltaTime * 12f);
 				if (windZone.transform.eulerAngles.y <= 1f)
 				{
-					Vector3 eulerAngles4 = windZone.transform.eulerAngles;
-					eulerAngles4.y = 0f;
-					windZone.transform.eulerAngles = eulerAngles4;
+					Vector3 eulerAngles = windZone.transform.eulerAngles;
+					eulerAngles.y = 0f;
+					windZone.transform.eulerAngles = eulerAngles;
 				}
 			}
 			if (minFogIntensity <= 0f)
@@ -611,9 +602,9 @@ public class UniStormWeatherSystem : MonoBehaviour
 			clearClouds += Time.deltaTime * 1f;
 			sun.enabled = true;
 			sunIntensity += 0.005f;
-			Color cloudColor4 = heavyClouds.GetComponent<Renderer>().material.color;
-			cloudColor4.a = fade;
-			heavyClouds.GetComponent<Renderer>().material.color = cloudColor4;
+			Color cloudColor = heavyClouds.GetComponent<Renderer>().material.color;
+			cloudColor.a = fade;
+			heavyClouds.GetComponent<Renderer>().material.color = cloudColor;
 			if (clearClouds >= 1f)
 			{
 				lightClouds1.GetComponent<Renderer>().enabled = false;
@@ -637,9 +628,9 @@ public class UniStormWeatherSystem : MonoBehaviour
 				windZone.transform.rotation = Quaternion.AngleAxis(0f, Vector3.up);
 				if (windZone.transform.eulerAngles.y <= 0f)
 				{
-					Vector3 eulerAngles5 = windZone.transform.eulerAngles;
-					eulerAngles5.y = 1f;
-					windZone.transform.eulerAngles = eulerAngles5;
+					Vector3 eulerAngles = windZone.transform.eulerAngles;
+					eulerAngles.y = 1f;
+					windZone.transform.eulerAngles = eulerAngles;
 				}
 			}
 			if (minRainIntensity >= 1f)
@@ -647,9 +638,9 @@ public class UniStormWeatherSystem : MonoBehaviour
 				windZone.transform.Rotate(-Vector3.up * Time.deltaTime * 5f);
 				if (windZone.transform.eulerAngles.y <= 1f)
 				{
-					Vector3 eulerAngles6 = windZone.transform.eulerAngles;
-					eulerAngles6.y = 0f;
-					windZone.transform.eulerAngles = eulerAngles6;
+					Vector3 eulerAngles = windZone.transform.eulerAngles;
+					eulerAngles.y = 0f;
+					windZone.transform.eulerAngles = eulerAngles;
 				}
 			}
 			if (minFogIntensity <= 0f)
@@ -689,9 +680,9 @@ public class UniStormWeatherSystem : MonoBehaviour
 			stormClouds -= Time.deltaTime * 0.011f;
 			GetComponent<Light>().enabled = false;
 			sunIntensity -= 0.005f;
-			Color cloudColor5 = heavyClouds.GetComponent<Renderer>().material.color;
-			cloudColor5.a = fade;
-			heavyClouds.GetComponent<Renderer>().material.color = cloudColor5;
+			Color cloudColor = heavyClouds.GetComponent<Renderer>().material.color;
+			cloudColor.a = fade;
+			heavyClouds.GetComponent<Renderer>().material.color = cloudColor;
 			rain.GetComponent<ParticleEmitter>().minEmission = minRainIntensity;
 			rain.GetComponent<ParticleEmitter>().maxEmission = minRainIntensity;
 			rainSound.GetComponent<AudioSource>().volume -= Time.deltaTime * 0.07f;
@@ -716,9 +707,9 @@ public class UniStormWeatherSystem : MonoBehaviour
 				windZone.transform.rotation = Quaternion.AngleAxis(0f, Vector3.up);
 				if (windZone.transform.eulerAngles.y <= 0f)
 				{
-					Vector3 eulerAngles7 = windZone.transform.eulerAngles;
-					eulerAngles7.y = 1f;
-					windZone.transform.eulerAngles = eulerAngles7;
+					Vector3 eulerAngles = windZone.transform.eulerAngles;
+					eulerAngles.y = 1f;
+					windZone.transform.eulerAngles = eulerAngles;
 				}
 			}
 			if (minRainIntensity >= 1f)
@@ -726,9 +717,9 @@ public class UniStormWeatherSystem : MonoBehaviour
 				windZone.transform.Rotate(-Vector3.up * Time.deltaTime * 5f);
 				if (windZone.transform.eulerAngles.y <= 1f)
 				{
-					Vector3 eulerAngles8 = windZone.transform.eulerAngles;
-					eulerAngles8.y = 0f;
-					windZone.transform.eulerAngles = eulerAngles8;
+					Vector3 eulerAngles = windZone.transform.eulerAngles;
+					eulerAngles.y = 0f;
+					windZone.transform.eulerAngles = eulerAngles;
 				}
 			}
 			if (minFogIntensity <= 0f)
@@ -765,9 +756,9 @@ public class UniStormWeatherSystem : MonoBehaviour
 			GetComponent<Light>().enabled = false;
 			sun.enabled = true;
 			sunIntensity += 0.005f;
-			Color cloudColor6 = heavyClouds.GetComponent<Renderer>().material.color;
-			cloudColor6.a = fade;
-			heavyClouds.GetComponent<Renderer>().material.color = cloudColor6;
+			Color cloudColor = heavyClouds.GetComponent<Renderer>().material.color;
+			cloudColor.a = fade;
+			heavyClouds.GetComponent<Renderer>().material.color = cloudColor;
 			rain.GetComponent<ParticleEmitter>().minEmission = minRainIntensity;
 			rain.GetComponent<ParticleEmitter>().maxEmission = minRainIntensity;
 			rainSound.GetComponent<AudioSource>().volume -= Time.deltaTime * 0.07f;
@@ -779,9 +770,9 @@ public class UniStormWeatherSystem : MonoBehaviour
 				windZone.transform.rotation = Quaternion.AngleAxis(0f, Vector3.up);
 				if (windZone.transform.eulerAngles.y <= 0f)
 				{
-					Vector3 eulerAngles9 = windZone.transform.eulerAngles;
-					eulerAngles9.y = 1f;
-					windZone.transform.eulerAngles = eulerAngles9;
+					Vector3 eulerAngles = windZone.transform.eulerAngles;
+					eulerAngles.y = 1f;
+					windZone.transform.eulerAngles = eulerAngles;
 				}
 			}
 			if (minRainIntensity >= 1f)
@@ -789,9 +780,9 @@ public class UniStormWeatherSystem : MonoBehaviour
 				windZone.transform.Rotate(-Vector3.up * Time.deltaTime * 5f);
 				if (windZone.transform.eulerAngles.y <= 1f)
 				{
-					Vector3 eulerAngles10 = windZone.transform.eulerAngles;
-					eulerAngles10.y = 0f;
-					windZone.transform.eulerAngles = eulerAngles10;
+					Vector3 eulerAngles = windZone.transform.eulerAngles;
+					eulerAngles.y = 0f;
+					windZone.transform.eulerAngles = eulerAngles;
 				}
 			}
 			if (minFogIntensity <= 0f)
