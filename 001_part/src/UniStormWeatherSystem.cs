@@ -69,7 +69,7 @@ public class UniStormWeatherSystem : MonoBehaviour
 	private float clearClouds;
 	private float minRainIntensity;
 	private float minFogIntensity;
-	private float calculate2;
+	private float timeFromMidnight;
 	private int moonPhaseCalculator;
 	private int moonPhaseCalculator2;
 	private float lockAxisZ;
@@ -204,7 +204,7 @@ public class UniStormWeatherSystem : MonoBehaviour
 		if (Hour >= 24)
 		{
 			startTime = 0f;
-			calculate2 = 0f;
+			timeFromMidnight = 0f;
 			Hour = 0f;
 			dayCounter++;
 		}
@@ -241,17 +241,17 @@ public class UniStormWeatherSystem : MonoBehaviour
 				yearCounter++;
 			}
 			// Hour and timeOfDay are worked out before startTime moves forward, so they are one
-			// frame behind it. timeOfDay uses calculate2, which peaks at 0.5, so it goes 0→12→0
-			// over the day. For example, startTime 0.25 gives Hour 6 and timeOfDay 6.
+			// frame behind it. timeOfDay uses timeFromMidnight, which peaks at 0.5, so it goes
+			// 0→12→0 over the day. For example, startTime 0.25 gives Hour 6 and timeOfDay 6.
 			Hour = startTime * 24f;
-			timeOfDay = calculate2 * 24f;
+			timeOfDay = timeFromMidnight * 24f;
 			// One full day lasts dayLength seconds. If dayLength is 0 this gives infinity.
 			startTime += Time.deltaTime / dayLength;
-			// Intensity comes from the previous frame's calculate2, so light starts once
-			// calculate2 is above 0.1. For the cloudy light it starts above 0.35. Below those
+			// Intensity comes from the previous frame's timeFromMidnight, so light starts once
+			// timeFromMidnight is above 0.1. For the cloudy light it starts above 0.35. Below those
 			// values the intensity goes negative and Unity clamps it.
-			sun.intensity = (calculate2 - 0.1f) * sunIntensity;
-			sunCloudy.intensity = (calculate2 - 0.35f) * 3f;
+			sun.intensity = (timeFromMidnight - 0.1f) * sunIntensity;
+			sunCloudy.intensity = (timeFromMidnight - 0.35f) * 3f;
 			// Sun intensity is clamped here, but that clamp only affects the next frame's light
 			// intensity. When it drops to 0 the sun is also switched off, and only the clear and 9
 			// weather states turn it back on.
@@ -265,7 +265,7 @@ public class UniStormWeatherSystem : MonoBehaviour
 				sunIntensity = maxSunIntensity;
 			}
 			// A blowout locks the forecast at storm and lerps towards the blowout colours. The
-			// early return skips calculate2 and all time-of-day colouring while it lasts.
+			// early return skips timeFromMidnight and all time-of-day colouring while it lasts.
 			if (GetComponent<UniStorm>().blowout)
 			{
 				weatherForecaster = 3f;
@@ -276,15 +276,15 @@ public class UniStormWeatherSystem : MonoBehaviour
 				RenderSettings.fogColor = Color.Lerp(RenderSettings.fogColor, fogBlowoutColor, Time.deltaTime * 0.15f);
 				return;
 			}
-			// calculate2 folds the day into a triangle that peaks at 0.5 at midday. At exactly 0.5
-			// neither branch runs, so it keeps its last value.
+			// timeFromMidnight folds the day into a triangle that peaks at 0.5 at midday. At
+			// exactly 0.5 neither branch runs, so it keeps its last value.
 			if (startTime < 0.5f)
 			{
-				calculate2 = startTime;
+				timeFromMidnight = startTime;
 			}
 			if (startTime > 0.5f)
 			{
-				calculate2 = 1f - startTime;
+				timeFromMidnight = 1f - startTime;
 			}
 			// Colours are set only while timeOfDay is below 10. timeOfDay peaks at 12, and any
 			// value between 10 and 12, or exactly 4, 6 or 8, leaves the colours as they were.
