@@ -165,12 +165,10 @@ public class Weapon : MonoBehaviour
 			{
 			    // A switch only happens if the target mode is allowed. If the target mode's flag
 			    // is off, the key does nothing.
-			    FireMode fireMode1 = FireMode.single;
-                FireMode fireMode2 = FireMode.auto;
-                if (fireMode == fireMode1 && canAutoFire)
-                    fireMode = fireMode2;
-                else if(fireMode == fireMode2 && canSemiFire)
-                    fireMode = fireMode1;
+                if (fireMode == FireMode.single && canAutoFire)
+                    fireMode = FireMode.auto;
+                else if(fireMode == FireMode.auto && canSemiFire)
+                    fireMode = FireMode.single;
             }
 			//Make a forward ray from the scren center
 			ray = Camera.main.ScreenPointToRay(new Vector3(Screen.width * 0.5f + UnityEngine.Random.Range(-currentSpread,currentSpread), Screen.height * 0.5f + UnityEngine.Random.Range(-currentSpread,currentSpread), 0f)); 
@@ -481,7 +479,7 @@ public class Weapon : MonoBehaviour
 				Vector3 p_angles = Quaternion.LookRotation(hit.normal).eulerAngles;
 				// LookRotation of the surface normal is tilted 90° on X to orient the effect
 				// against the surface. Each clone is destroyed after 7 s.
-				Transform clone = Instantiate(untaggedParticle, hit.point, Quaternion.Euler(90f + p_angles.x, p_angles.y, p_angles.z)) as Transform;
+				Transform clone = Instantiate(untaggedParticle, hit.point, Quaternion.Euler(90f + p_angles.x, p_angles.y, p_angles.z));
 				//Destroy particle after 7 sec
 				Destroy(clone.gameObject, 7f);			
 			}
@@ -490,7 +488,7 @@ public class Weapon : MonoBehaviour
 			{
 				//Instantiate a concrete particle
 				Vector3 p_angles = Quaternion.LookRotation(hit.normal).eulerAngles;
-				Transform clone = Instantiate(concreteParticle, hit.point, Quaternion.Euler(90f + p_angles.x, p_angles.y, p_angles.z)) as Transform;
+				Transform clone = Instantiate(concreteParticle, hit.point, Quaternion.Euler(90f + p_angles.x, p_angles.y, p_angles.z));
 				//Destroy particle after 7 sec
 				Destroy(clone.gameObject, 7f);			
 			}
@@ -499,7 +497,7 @@ public class Weapon : MonoBehaviour
 			{
 				//Instantiate a concrete particle
 				Vector3 p_angles = Quaternion.LookRotation(hit.normal).eulerAngles;
-				Transform clone = Instantiate(concreteParticle, hit.point, Quaternion.Euler(90f + p_angles.x, p_angles.y, p_angles.z)) as Transform;
+				Transform clone = Instantiate(concreteParticle, hit.point, Quaternion.Euler(90f + p_angles.x, p_angles.y, p_angles.z));
 				//Destroy particle after 7 sec
 				Destroy(clone.gameObject, 7f);			
 			}
@@ -508,7 +506,7 @@ public class Weapon : MonoBehaviour
 			{
 				//Instantiate a wood particle
 				Vector3 p_angles = Quaternion.LookRotation(hit.normal).eulerAngles;
-				Transform clone = Instantiate(woodParticle, hit.point, Quaternion.Euler(90f + p_angles.x, p_angles.y, p_angles.z)) as Transform;
+				Transform clone = Instantiate(woodParticle, hit.point, Quaternion.Euler(90f + p_angles.x, p_angles.y, p_angles.z));
 				//Destroy particle after 7 sec
 				Destroy(clone.gameObject, 7f);			
 			}
@@ -517,7 +515,7 @@ public class Weapon : MonoBehaviour
 			{
 				//Instantiate a ground particle
 				Vector3 p_angles = Quaternion.LookRotation(hit.normal).eulerAngles;
-				Transform clone = Instantiate(groundParticle, hit.point, Quaternion.Euler(90f + p_angles.x, p_angles.y, p_angles.z)) as Transform;
+				Transform clone = Instantiate(groundParticle, hit.point, Quaternion.Euler(90f + p_angles.x, p_angles.y, p_angles.z));
 				//Destroy particle after 7 sec
 				Destroy(clone.gameObject, 7f);			
 			}
@@ -529,7 +527,7 @@ public class Weapon : MonoBehaviour
 				{
 					//Instantiate a metal particle
 					Vector3 p_angles = Quaternion.LookRotation(hit.normal).eulerAngles;
-					Transform clone = Instantiate(metalParticle, hit.point, Quaternion.Euler(90f + p_angles.x, p_angles.y, p_angles.z)) as Transform;
+					Transform clone = Instantiate(metalParticle, hit.point, Quaternion.Euler(90f + p_angles.x, p_angles.y, p_angles.z));
 					//Destroy particle after 7 sec
 					Destroy(clone.gameObject, 7f);			
 				}
@@ -544,13 +542,13 @@ public class Weapon : MonoBehaviour
 				{
 					//Instantiate a blood particle
 					Vector3 p_angles = Quaternion.LookRotation(hit.normal).eulerAngles;
-					// Setting the marker to full alpha makes it visible. Update then fades it
-					// toward zero at a rate of 5 per second.
-					Transform clone = Instantiate(bloodParticle, hit.point, Quaternion.Euler(90f + p_angles.x, p_angles.y, p_angles.z)) as Transform;
+					Transform clone = Instantiate(bloodParticle, hit.point, Quaternion.Euler(90f + p_angles.x, p_angles.y, p_angles.z));
 					//Destroy particle after 7 sec
 					Destroy(clone.gameObject, 7f);
 				}
 				//Show hitmarker
+				// Setting the marker to full alpha makes it visible. Update then fades it
+				// toward zero at a rate of 5 per second.
 				hitMarker.color = new Color(1,1,1,1);
 
 			}

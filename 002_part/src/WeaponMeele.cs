@@ -90,7 +90,7 @@ public class WeaponMeele : MonoBehaviour
 				if(bloodParticle)
 				{
 					//Instantiate a blood particle
-					GameObject clone = Instantiate(bloodParticle, rayHit.point, Quaternion.Euler(90f + p_angles.x, p_angles.y, p_angles.z)) as GameObject;
+					GameObject clone = Instantiate(bloodParticle, rayHit.point, Quaternion.Euler(90f + p_angles.x, p_angles.y, p_angles.z));
 					////Destroy particle after 7 sec
 					Destroy(clone, 7f);
 				}
