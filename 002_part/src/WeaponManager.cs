@@ -250,7 +250,7 @@ public class WeaponManager : MonoBehaviour
 	}
 
 	// Putaway animation
-	IEnumerator Putaway(GameObject index) 
+	IEnumerator Putaway(GameObject weapon) 
 	{
 		//While the weapon swap => enable switching
 		switching = true;
@@ -261,15 +261,15 @@ public class WeaponManager : MonoBehaviour
 		if(transform.childCount > 1 && curWeapon)
 		{
 			//Select weapon
-			SelectWeapon(index);
+			SelectWeapon(weapon);
 		}
 	}
 
-	//This method select the index weapon
-	void SelectWeapon(GameObject index) 
+	//This method selects the weapon
+	void SelectWeapon(GameObject weapon) 
 	{
-		//Set the cur weapon as index
-		curWeapon = index;		
+		//Set the cur weapon
+		curWeapon = weapon;		
 		//If the weapon has animation && the weapon animation clip is the draw animation
 		if(curWeapon.GetComponent<Animation>() != null && curWeapon.GetComponent<Animation>().clip && curWeapon.GetComponent<Animation>().clip.name == animDraw)
 		{
@@ -280,8 +280,8 @@ public class WeaponManager : MonoBehaviour
 		}
 		//Deselect all 3d models in player slot holder
 		DeselectAll();
-		//Activate the index weapon
-		index.SetActive(true);
+		//Activate the weapon
+		weapon.SetActive(true);
 		//If the weapon have audio source
 		if(curWeapon.GetComponent<AudioSource>() != null)
 		{
