@@ -43,7 +43,6 @@ public class AutoGridLayout : GridLayoutGroup
 		// an equal share, so the grid fills the area exactly.
 		float h = rectTransform.rect.height - (rowCount - 1) * spacing.y - (padding.top + padding.bottom);
 		float w = rectTransform.rect.width - (colCount - 1) * spacing.x - (padding.right + padding.left) ;
-		Vector2 cellSize = new Vector2(w / colCount, h / rowCount);
-		this.cellSize = cellSize;
+		cellSize = new Vector2(w / colCount, h / rowCount);
 	}
 }
